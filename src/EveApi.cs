@@ -36,6 +36,7 @@ namespace EveSkillNotify
 		public List<characterStatus> characters = new List<characterStatus>(); 
 		private string userID = "";
 		private string apiKey = "";
+		private string apiUrl = "https://api.eve-online.com";
 		private DateTime cachedUntil = DateTime.MinValue;
 		private string errorMessage = "";
 		public EveApi(Settings inSkillTypeIDs)
@@ -171,6 +172,16 @@ namespace EveSkillNotify
 
 		}
 
+		/// <summary>
+		/// Server the calls are posted to; an empty address keeps the EVE API server
+		/// </summary>
+		/// <param name="n_ApiUrl"></param>
+		public void SetApiUrl(string n_ApiUrl)
+		{
+			if (n_ApiUrl != "")
+				apiUrl = n_ApiUrl.TrimEnd('/');
+		}
+
 		public bool CheckForError(XmlDocument xmldoc)
 		{
 			XmlNodeList nodelist = xmldoc.GetElementsByTagName("error");
@@ -191,7 +202,7 @@ namespace EveSkillNotify
 			{
 				byte[] data = UTF8Encoding.ASCII.GetBytes(postinfo);
 
-				HttpWebRequest req = (HttpWebRequest)WebRequest.Create("https://api.eve-online.com" + address);
+				HttpWebRequest req = (HttpWebRequest)WebRequest.Create(apiUrl + address);
 				req.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
 				req.Method = "POST";
 				req.ContentType = "application/x-www-form-urlencoded";

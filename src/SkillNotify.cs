@@ -74,8 +74,8 @@ namespace EveSkillNotify
 			WorkingDir = inWorkingDir;
 			if (!System.IO.Directory.Exists(WorkingDir))
 				WorkingDir = System.Environment.CurrentDirectory;
-			SkillTypeIDs = new Settings(WorkingDir + "\\eveskills.txt");
-			EveSettings = new Settings(WorkingDir + "\\settings.ini");
+			SkillTypeIDs = new Settings(System.IO.Path.Combine(WorkingDir, "eveskills.txt"));
+			EveSettings = new Settings(System.IO.Path.Combine(WorkingDir, "settings.ini"));
 			api = new EveApi(SkillTypeIDs);
 
 			if (inMainForm == null)
@@ -151,6 +151,7 @@ namespace EveSkillNotify
 			ForceUpdateOnStart = ConvertToBool(EveSettings.Get("ForceUpdateOnStart"));
 
 			api.SetKey(EveUserID, EveApiKey);
+			api.SetApiUrl(EveSettings.Get("ApiUrl"));
 
 			mainForm.LoadSettings(EveUserID, EveApiKey, NotifyWhenNoSkill, NotifyWhenFinishedSkill, NotifyWhenUnder5Mins, NotifyWhenUnder1Hour,
 				CheckInterval, ShowStatusOnTrayClick, StartWithWindows, ForceUpdateOnStart);
@@ -560,7 +561,7 @@ namespace EveSkillNotify
 		// Start with windows using registry
 		private void StartupWithWindows(bool value)
 		{
-			RegistryKey rk = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+			RegistryKey rk = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
 
 			string progName = "\"" + System.Environment.CurrentDirectory + "\\EveSkillNotify.exe\" /quiet /dir:"
 				+ "\"" + System.Environment.CurrentDirectory + "\"";
