@@ -33,7 +33,7 @@ namespace EveApiStub
 		/// <summary>
 		/// Read the accounts and answer requests on a background thread until the listener is closed.
 		/// Each data line: userID, apiKey, characterID, name, corporationName, corporationID,
-		/// trainingTypeID (0 when not training), trainingToLevel, minutes from now until training ends
+		/// trainingTypeID (0 when not training), trainingToLevel, minutes from the start until training ends
 		/// </summary>
 		/// <param name="prefix"></param>
 		/// <param name="dataFile"></param>
