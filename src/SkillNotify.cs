@@ -55,6 +55,8 @@ namespace EveSkillNotify
 		private bool NotifiedSkillFinished = false;
 		// current skill
 		private int CurrentSkill = 0;
+		// level the current skill trains to
+		private int CurrentSkillLevel = 0;
 		// working directory
 		private string WorkingDir = "";
 		// form used to view status / change settings
@@ -174,6 +176,12 @@ namespace EveSkillNotify
 			bool inNotifyWhenUnder5Mins, bool inNotifyWhenUnder1Hour, int inCheckInterval, bool inShowStatusOnTrayClick,
 			bool inStartWithWindows, bool inForceUpdateOnStart)
 		{
+			// characters of another account are loaded on the next update
+			if (inEveUserID != EveUserID || inEveApiKey != EveApiKey)
+			{
+				CharsLoaded = false;
+				api.characters.Clear();
+			}
 			EveUserID = inEveUserID;
 			EveApiKey = inEveApiKey;
 			NotifyWhenNoSkill = inNotifyWhenNoSkill;
@@ -268,13 +276,14 @@ namespace EveSkillNotify
 			}
 			LastCheck = DateTime.Now;
 			EveApi.characterStatus CharStatus = api.TrainingStatus();
-			if (CharStatus != null && CharStatus.IsTraining && CharStatus.SkillID != CurrentSkill)
+			if (CharStatus != null && CharStatus.IsTraining && (CharStatus.SkillID != CurrentSkill || CharStatus.TrainingToLevel != CurrentSkillLevel))
 			{
 				Notified1HourWarning = false;
 				Notified5minWarning = false;
 				LastNoSkillNotify = DateTime.MinValue;
 				NotifiedSkillFinished = false;
 				CurrentSkill = CharStatus.SkillID;
+				CurrentSkillLevel = CharStatus.TrainingToLevel;
 			}
 
 			if (api.CachedUntil != DateTime.MinValue)
@@ -337,7 +346,10 @@ namespace EveSkillNotify
 				{
 					bool success = ReloadChars(false);
 					if (success)
+					{
 						WaitForRecheck = false;
+						NotifiedUpdateError = false;
+					}
 					else
 						SecondsUntilCheck = 20;
 				}
@@ -563,8 +575,8 @@ namespace EveSkillNotify
 		{
 			RegistryKey rk = Registry.CurrentUser.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
 
-			string progName = "\"" + System.Environment.CurrentDirectory + "\\EveSkillNotify.exe\" /quiet /dir:"
-				+ "\"" + System.Environment.CurrentDirectory + "\"";
+			string progName = "\"" + this.GetType().Assembly.Location + "\" /quiet /dir:"
+				+ "\"" + WorkingDir + "\"";
 			if (value)
 			{
 				string[] names = rk.GetValueNames();

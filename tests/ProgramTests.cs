@@ -35,7 +35,9 @@ namespace EveSkillNotify.Tests
 				"2\tKEY2\t903\tCass Ortho\tCorp\t98\t3330\t3\t3",
 				"3\tKEY3\t904\tDain Vey\tCorp\t98\t3386\t2\t-10",
 				"4\tKEY4\t905\tEska Lund\tCorp\t98\t0\t0\t0",
-				"5\tKEY5\t906\tFell Amar\tCorp\t98\t99999\t1\t90" });
+				"5\tKEY5\t906\tFell Amar\tCorp\t98\t99999\t1\t90",
+				"6\tKEY6\t907\tGale Orr\tCorp\t98\t3386\t2\t-10",
+				"6\tKEY6B\t907\tGale Orr\tCorp\t98\t3386\t3\t30" });
 			listener = EveApiStub.Program.Start(Url, data);
 		}
 
@@ -97,6 +99,11 @@ namespace EveSkillNotify.Tests
 		private static T Member<T>(object owner, string name)
 		{
 			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+		}
+
+		private static void SetMember(object owner, string name, object value)
+		{
+			owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, value);
 		}
 
 		private static T Control<T>(Main program, string name) where T : Control
@@ -192,7 +199,7 @@ namespace EveSkillNotify.Tests
 
 			startWithWindows.Checked = true;
 			CloseModal(Control<Button>(program, "btnSaveApi").PerformClick);
-			Assert.Contains("EveSkillNotify.exe\" /quiet /dir:", (string)runValue());
+			Assert.Equal("\"" + typeof(SkillNotify).Assembly.Location + "\" /quiet /dir:\"" + dir + "\"", runValue());
 
 			startWithWindows.Checked = false;
 			CloseModal(Control<Button>(program, "btnSaveApi").PerformClick);
@@ -210,6 +217,14 @@ namespace EveSkillNotify.Tests
 			Assert.Matches("^Current Data Cached Until: \\d+:\\d\\d [AP]M$", Control<Label>(program, "lblCachedUntil").Text);
 			Assert.Matches("^Alia Tessen Currently Training \"Gunnery\" to Level 4\r\nSkill ETA : 4[0-4]m \\d+s$", Control<TextBox>(program, "txtSkillInfo").Text);
 			Assert.Matches("^Eve Skill Notifier - Skill ETA : 4[0-4]m \\d+s$", Member<NotifyIcon>(Member<SkillNotify>(program, "skNotify"), "trayicon").Text);
+
+			// another account's key loads that account's characters
+			Control<TextBox>(program, "txtUserID").Text = "2";
+			Control<TextBox>(program, "txtApiKey").Text = "KEY2";
+			CloseModal(Control<Button>(program, "btnSaveApi").PerformClick);
+			Assert.Null(CloseModal(Control<Button>(program, "btnUpdateNow").PerformClick));
+			Pump(1500);
+			Assert.StartsWith("Cass Ortho Currently Training", Control<TextBox>(program, "txtSkillInfo").Text);
 		}
 
 		[Theory]
@@ -254,6 +269,22 @@ namespace EveSkillNotify.Tests
 			Assert.Equal(new string[] { notice }, Notices());
 		}
 
+		[Fact]
+		public void NextLevelOfSameSkillNotifiesAgain()
+		{
+			Main program = Start("UserID=6", "ApiKey=KEY6", "ApiUrl=" + server.Url, "ForceUpdateOnStart=true", "NotifyWhenFinishedSkill=true", "NotifyWhenUnder1Hour=true");
+			Pump(1500);
+			Assert.Equal(new string[] { "Gale Orr: Training of Skill \nMining\n has been completed" }, Notices());
+
+			// the server now has Mining training to level 3
+			Control<TextBox>(program, "txtApiKey").Text = "KEY6B";
+			CloseModal(Control<Button>(program, "btnSaveApi").PerformClick);
+			CloseModal(Control<Button>(program, "btnUpdateNow").PerformClick);
+			Pump(1500);
+
+			Assert.Equal("Gale Orr: Training of Skill \nMining\n will complete in under 1 hour", Notices().Last());
+		}
+
 		[Theory]
 		[InlineData("ForceUpdateOnStart=true", "Retrieval Error: Cound Not Get Skill Information (Api Error (203): Authentication failure.)")]
 		[InlineData("CheckInterval=0", "Update Error: Cound not update Skill Information (Api Error (203): Authentication failure.)")]
@@ -263,6 +294,26 @@ namespace EveSkillNotify.Tests
 			Pump(2200);
 
 			Assert.Equal(new string[] { notice }, Notices());
+		}
+
+		[Fact]
+		public void FailureAfterSuccessfulRetryNotifiesAndWaitsAgain()
+		{
+			Main program = Start("UserID=1", "ApiKey=WRONG", "ApiUrl=" + server.Url, "CheckInterval=1", "ForceUpdateOnStart=true");
+			SkillNotify notify = Member<SkillNotify>(program, "skNotify");
+			EveApi api = Member<EveApi>(notify, "api");
+
+			// the server answers the retry, then fails at the next hourly check
+			api.SetKey("1", "KEY1");
+			SetMember(notify, "SecondsUntilCheck", 0);
+			Pump(1500);
+			Assert.False(Member<bool>(notify, "WaitForRecheck"));
+			api.SetKey("1", "WRONG");
+			SetMember(notify, "LastCheck", DateTime.MinValue);
+			Pump(1500);
+
+			Assert.True(Member<bool>(notify, "WaitForRecheck"));
+			Assert.StartsWith("Update Error: ", Notices().Last());
 		}
 
 		[Fact]
