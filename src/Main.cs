@@ -17,10 +17,10 @@ namespace EveSkillNotify
         /// <summary>
         /// Constructor
         /// </summary>
-        /// <param name="hidden">If True the form starts visible</param>
-        public Main(bool hidden, string workingDir)
+        /// <param name="showWindow">If True the form starts visible</param>
+        public Main(bool showWindow, string workingDir)
         {
-            this.Visible = hidden;
+            this.Visible = showWindow;
             InitializeComponent();
             skNotify = new SkillNotify(this, workingDir);
         }
