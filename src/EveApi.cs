@@ -105,7 +105,7 @@ namespace EveSkillNotify
 				XmlNode cachednode = xmldoc.SelectSingleNode("/eveapi/cachedUntil");
 				if (cachednode != null)
 				{
-					bool res = DateTime.TryParseExact(cachednode.InnerText, "yyyy-MM-dd H:m:s", CultureInfo.InvariantCulture,
+					DateTime.TryParseExact(cachednode.InnerText, "yyyy-MM-dd H:m:s", CultureInfo.InvariantCulture,
 						DateTimeStyles.AssumeUniversal, out cachedUntil);
 				}
 				XmlNodeList xmlnodes = xmldoc.SelectNodes("/eveapi/result/*");
@@ -200,7 +200,7 @@ namespace EveSkillNotify
 		{
 			try
 			{
-				byte[] data = UTF8Encoding.ASCII.GetBytes(postinfo);
+				byte[] data = Encoding.ASCII.GetBytes(postinfo);
 
 				HttpWebRequest req = (HttpWebRequest)WebRequest.Create(apiUrl + address);
 				req.CachePolicy = new System.Net.Cache.RequestCachePolicy(System.Net.Cache.RequestCacheLevel.NoCacheNoStore);
@@ -215,7 +215,6 @@ namespace EveSkillNotify
 				HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
 
 				System.IO.StreamReader sr = new System.IO.StreamReader(resp.GetResponseStream());
-				;
 				string returnstring = sr.ReadToEnd();
 				XmlDocument xmldoc = new XmlDocument();
 				xmldoc.LoadXml(returnstring);

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Xml.XPath;
-using Microsoft.Win32;
 
 namespace EveSkillNotify
 {
@@ -143,7 +141,7 @@ namespace EveSkillNotify
             string oldButtonText = btnUpdateNow.Text;
             btnUpdateNow.Text = "Updating...";
             this.Update();
-            bool Success = skNotify.ForceUpdate();
+            skNotify.ForceUpdate();
             btnUpdateNow.Text = oldButtonText;
         }
 

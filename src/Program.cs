@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using System.Security.Cryptography;
-using System.Xml.XPath;
-using Microsoft.Win32;
 
 namespace EveSkillNotify
 {
@@ -31,7 +28,7 @@ namespace EveSkillNotify
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Main main = new Main(showWindow, workingDir);
+            new Main(showWindow, workingDir);
             Application.Run();
         }
     }

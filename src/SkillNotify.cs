@@ -213,7 +213,7 @@ namespace EveSkillNotify
 		private int ConvertToInt(string value)
 		{
 			int val = 0;
-			bool success = Int32.TryParse(value, out val);
+			Int32.TryParse(value, out val);
 			return val;
 		}
 
